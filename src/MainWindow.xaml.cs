@@ -16,12 +16,12 @@ namespace ConfidenceStudy
         private void btnStart_Click(object sender, RoutedEventArgs e)
         {
             int condition;
-            if (txtPID.Text != "" && int.TryParse(txtCondition.Text, out condition) && dateDate.SelectedDate.HasValue)
+            if (txtPID.Text != "" && int.TryParse(txtCondition.Text, out condition) && dpDate.SelectedDate.HasValue)
             {
                 ExperimentController.Instance.pid = txtPID.Text;
                 ExperimentController.Instance.ethnicity = txtEthnicity.Text;
                 ExperimentController.Instance.condition = condition;
-                ExperimentController.Instance.date = dateDate.SelectedDate.Value;
+                ExperimentController.Instance.date = dpDate.SelectedDate.Value;
 
                 ExperimentController.Instance.LoadSettings(txtSettings.Text);
                 ExperimentController.Instance.RecordInitialData();

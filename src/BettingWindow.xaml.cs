@@ -86,7 +86,7 @@ namespace ConfidenceStudy
                 int[] bets = new int[MAX_MONEY];
                 for (int i = 0; i < MAX_MONEY; i++)
                 {
-                    bets[i] = ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value.Value;
+                    bets[i] = ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value ?? 0;
                 }
 
                 ExperimentController.Instance.RecordBettingData(bets);
@@ -100,7 +100,7 @@ namespace ConfidenceStudy
 
         private void updown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            BitmapImage newBitmap = ImageList.Instance.getBetImage(((IntegerUpDown)sender).Value.Value);
+            BitmapImage newBitmap = ImageList.Instance.getBetImage(((IntegerUpDown)sender).Value ?? 0);
             string name = ((IntegerUpDown)sender).Name;
             // The last character of the name gives the index, so this holds only for updown0 to
             // updown9.
@@ -114,7 +114,7 @@ namespace ConfidenceStudy
                 // Each box's maximum becomes its value plus what is left, so the total cannot pass
                 // 10. With 3 and 4 placed, those boxes cap at 6 and 7 and empty ones at 3.
                 for (int i = 0; i < MAX_MONEY; i++) {
-                    int temp = ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value.Value;
+                    int temp = ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value ?? 0;
                     ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Maximum = temp + moneyLeft;
                 }
             }
@@ -125,7 +125,7 @@ namespace ConfidenceStudy
             int total = 0;
             for (int i = 0; i < MAX_MONEY; i++)
             {
-                total += ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value.Value;
+                total += ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value ?? 0;
             }
 
             moneyLeft = MAX_MONEY - total;

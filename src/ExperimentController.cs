@@ -53,7 +53,7 @@ namespace ConfidenceStudy
         {
             settingsFile = fileName;
 
-            TextReader tr = new StreamReader(fileName);
+            using TextReader tr = new StreamReader(fileName);
             YamlStream ys = new YamlStream();
             ys.Load(tr);
 

@@ -119,8 +119,7 @@ namespace ConfidenceStudy
                 // timeEnter was stamped at the end of the previous call, so this measures from
                 // then until now. For example, 10:00:00.000 to 10:00:02.500 gives 2500 ms.
                 logger.timeLeave = DateTime.Now;
-                TimeSpan temp = logger.timeLeave - logger.timeEnter;
-                logger.timeOnScreen = temp.TotalMilliseconds;
+                logger.timeOnScreen = (logger.timeLeave - logger.timeEnter).TotalMilliseconds;
                 logger.WriteScreenTimes();
             }
 

@@ -114,8 +114,8 @@ namespace ConfidenceStudy
                 // Each box's maximum becomes its value plus what is left, so the total cannot pass
                 // 10. With 3 and 4 placed, those boxes cap at 6 and 7 and empty ones at 3.
                 for (int i = 0; i < MAX_MONEY; i++) {
-                    int temp = ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value ?? 0;
-                    ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Maximum = temp + moneyLeft;
+                    int bet = ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Value ?? 0;
+                    ((IntegerUpDown)(BetGrid.FindName("updown" + i))).Maximum = bet + moneyLeft;
                 }
             }
         }

@@ -159,8 +159,8 @@ namespace ConfidenceStudy
                     logger.screenData = title;
 
                     // Show the Bet window.
-                    BettingWindow temp = new BettingWindow(title, instructions);
-                    temp.Show();
+                    BettingWindow betWindow = new BettingWindow(title, instructions);
+                    betWindow.Show();
                 }
 
                 // IF: We have a webpage
